@@ -1,0 +1,11 @@
+using System.Collections.ObjectModel;
+
+namespace SdaMinClient
+{
+    /// <summary>
+    /// The Sda server addresses, each a string as the ServerAddresses setting holds them.
+    /// </summary>
+    public class Servers : Collection<string>
+    {
+    }
+}
