@@ -1,4 +1,6 @@
 using System;
+using System.Configuration;
+using System.IO;
 using IXVEVO.Sda.Common;
 using Xunit;
 
@@ -41,6 +43,30 @@ namespace Sda.Tests
 
             settings.Load();
             Assert.Equal(saved, settings.GetSetting("DeviceMonitorDelay"));
+        }
+
+        [Fact]
+        public void SaveThatCannotWriteTheFileThrows()
+        {
+            var path = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).FilePath;
+            var saved = File.Exists(path) ? File.ReadAllText(path) : null;
+            File.Delete(path);
+            // A folder where the config file belongs can't be written, even by root.
+            Directory.CreateDirectory(path);
+            try
+            {
+                var settings = new SdaAppConfigurationSettings();
+                settings.SetSetting("WellKnownServerName", "unsaved");
+                Assert.Throws<ConfigurationErrorsException>(() => settings.Save());
+            }
+            finally
+            {
+                Directory.Delete(path);
+                if (saved != null)
+                {
+                    File.WriteAllText(path, saved);
+                }
+            }
         }
     }
 }

@@ -52,7 +52,7 @@ namespace Sda.Tests
         }
 
         [Fact]
-        public void RefusesLoneSelfSignedNullChainAndNullCertificate()
+        public void RefusesHostMismatchLoneSelfSignedNullChainAndNullCertificate()
         {
             var root = CreateRoot("Pinned Root");
             var verifier = new TlsCertificateVerifier();
@@ -60,6 +60,7 @@ namespace Sda.Tests
 
             using (var chain = new X509Chain())
             {
+                Assert.False(verifier.ServerCertificateValidationCallback(null, CreateServer(root), chain, SslPolicyErrors.RemoteCertificateNameMismatch));
                 Assert.False(verifier.ServerCertificateValidationCallback(null, root, chain, SslPolicyErrors.None));
                 Assert.False(verifier.ServerCertificateValidationCallback(null, CreateServer(root), null, SslPolicyErrors.None));
                 Assert.False(verifier.ServerCertificateValidationCallback(null, null, chain, SslPolicyErrors.None));

@@ -79,20 +79,25 @@ namespace IXVEVO.Sda.Common
                         {
                             settings.Add(item.Key, item.Value.Value);
                         }
-                        // Cleared per item before config.Save runs, so if that save then fails the
-                        // item is no longer marked dirty.
-                        item.Value.IsDirty = false;
                     }
                 }
                 
                 // Modified mode writes only the changed properties.
                 config.Save(ConfigurationSaveMode.Modified);
+                // Cleared only once the save has run, so a failed save leaves the items dirty.
+                foreach (var item in _items.Values)
+                {
+                    item.IsDirty = false;
+                }
+
                 // Without the refresh, later ConfigurationManager.AppSettings reads keep returning
                 // the values cached before the save.
                 ConfigurationManager.RefreshSection(config.AppSettings.SectionInformation.Name);
             }
             catch (ConfigurationErrorsException)
             {
+                // A file that can't be read or written reaches the caller: the settings weren't saved.
+                throw;
             }
         }
 

@@ -29,8 +29,11 @@ namespace IXVEVO.Sda.Common
                 // There should be a chain and a certificate to continue
                 if (chain == null) return false;
 
+                // A certificate issued for another host is refused whoever issued it.
+                if ((sslPolicyErrors & SslPolicyErrors.RemoteCertificateNameMismatch) != 0) return false;
+
                 // A fresh chain is built instead of trusting the supplied one, so the platform's
-                // own verdict in sslPolicyErrors is ignored.
+                // own chain verdict in sslPolicyErrors is ignored.
                 var chainPolicy = new X509Chain
                 {
                     // Validate a chain with no revocation checking.
