@@ -34,7 +34,7 @@ namespace IXVEVO.Sda.Common
 
                 // A fresh chain is built instead of trusting the supplied one, so the platform's
                 // own chain verdict in sslPolicyErrors is ignored.
-                var chainPolicy = new X509Chain
+                var serverChain = new X509Chain
                 {
                     // Validate a chain with no revocation checking.
                     ChainPolicy =
@@ -49,7 +49,7 @@ namespace IXVEVO.Sda.Common
 
                 // Load the intermediate certificates into the chain policys extra store for validation
                 // Examples: DigiCert, Symantec, Comodo, etc.
-                chainPolicy.ChainPolicy.ExtraStore.AddRange(Certificates.Select(c => new X509Certificate2(c.GetRawCertData())).ToArray());
+                serverChain.ChainPolicy.ExtraStore.AddRange(Certificates.Select(c => new X509Certificate2(c.GetRawCertData())).ToArray());
 
                 // Checked after the store is filled; a null certificate fails the same way as a
                 // failed build.
@@ -59,7 +59,7 @@ namespace IXVEVO.Sda.Common
                 }
 
                 // Build the chain for the server certificate and check it against the known certificates
-                return chainPolicy.Build(new X509Certificate2(certificate.GetRawCertData())) && VerifyChainThumbprints(chainPolicy);
+                return serverChain.Build(new X509Certificate2(certificate.GetRawCertData())) && VerifyChainThumbprints(serverChain);
             }
             catch (Exception)
             {
