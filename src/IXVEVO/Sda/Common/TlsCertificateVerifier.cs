@@ -43,7 +43,7 @@ namespace IXVEVO.Sda.Common
                         RevocationFlag = X509RevocationFlag.ExcludeRoot,
                         VerificationFlags = X509VerificationFlags.AllowUnknownCertificateAuthority,
                         VerificationTime = DateTime.Now,
-                        UrlRetrievalTimeout = new TimeSpan(0, 0, 0)
+                        UrlRetrievalTimeout = TimeSpan.Zero
                     }
                 };
 
